@@ -37,6 +37,14 @@ public sealed partial class BaseEntityResolver : DefaultJsonTypeInfoResolver
     }
 
     /// <summary>
+    /// The concrete classes of the loaded assemblies that derive from the given type.
+    /// </summary>
+    private static IEnumerable<Type> GetConcreteDerivedTypes(Type baseType) =>
+        AppDomain.CurrentDomain.GetAssemblies()
+            .SelectMany(SafeGetTypes)
+            .Where(t => t != null && t.IsClass && !t.IsAbstract && !t.IsGenericTypeDefinition && t.IsSubclassOf(baseType));
+
+    /// <summary>
     /// Returns the types that did load. Entries for types that failed to load are null, so callers
     /// have to skip them.
     /// </summary>

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
-using Shared.Common.Extensions;
 using Shared.Common.ValueObjects;
 using Shared.Data.Entities;
-using Shared.Data.ValueObjects;
 
 namespace Shared.Common.Models
 {
@@ -137,6 +135,9 @@ namespace Shared.Common.Models
         }
 
         public ObservableCollection<EggGraderProduct> EggGraderProducts { get; } = new();
+        public ObservableCollection<LocationModel> LayingHouses { get; } = new();
+        public ObservableCollection<EggGraderEquipmentModel> EggGraderEquipments { get; } = new();
+        public ObservableCollection<EggGraderProductMappingModel> EggGraderProductMappings { get; } = new();
 
         public Dictionary<int, List<int>> TrackGroupLaneMappings
         {

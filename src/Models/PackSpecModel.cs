@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
-using Shared.Common.Extensions;
 using Shared.Data.Entities;
 
 namespace Shared.Common.Models
@@ -65,6 +65,23 @@ namespace Shared.Common.Models
             RefreshStuff();
         }
 
+        /// <summary>
+        /// SyncCollection already mirrors the rows into the entity list; this points each added
+        /// row at this pack spec and clears that on removal.
+        /// </summary>
+        private void PackSpecProducts_CollectionChanged(object? sender, NotifyCollectionChangedEventArgs e)
+        {
+            foreach (PackSpecProductModel item in e.NewItems ?? Array.Empty<PackSpecProductModel>())
+            {
+                item.GetEntity().PackSpec = _entity;
+            }
+
+            foreach (PackSpecProductModel item in e.OldItems ?? Array.Empty<PackSpecProductModel>())
+            {
+                item.GetEntity().PackSpec = null;
+            }
+        }
+
         public Guid? Id { get; }
 
         public string? Code
@@ -86,6 +103,9 @@ namespace Shared.Common.Models
         }
 
         public Guid? HandlingUnitTypeId { get; private set; }
+
+        public ObservableCollection<PackSpecLevelModel> PackSpecLevels { get; } = new();
+        public ObservableCollection<PackSpecProductModel> PackSpecProducts { get; } = new();
 
         public HandlingUnitType? HandlingUnitType
         {

@@ -1,6 +1,6 @@
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using CommunityToolkit.Mvvm.ComponentModel;
-using Shared.Common.Helpers;
 using Shared.Data.Entities;
 using Shared.Data.Enums;
 
@@ -203,12 +203,36 @@ public partial class ProductModel : BaseEntityModel<Product, ProductModel>,
 
     public decimal CurrentStock { get; set; }
 
+    public ObservableCollection<BOMModel> BOMs { get; } = new();
+    public ObservableCollection<ProductSupplierModel> ProductSuppliers { get; } = new();
+    public ObservableCollection<ProductUomModel> ProductUoms { get; } = new();
+    public ObservableCollection<ProductHandlingUnitTypeMappingModel> ProductHandlingUnitTypeMappings { get; } = new();
+    public ObservableCollection<ProductPackagingModel> ProductPackagings { get; } = new();
+    public ObservableCollection<PackSpecProductModel> PackSpecProducts { get; } = new();
+
     private ObservableCollection<UOM> _availableUoms = new();
     public ReadOnlyObservableCollection<UOM> AvailableUoms { get; }
     private ObservableCollection<UOM> _availablePurchaseUoms = new();
     public ReadOnlyObservableCollection<UOM> AvailablePurchaseUoms { get; }
     private ObservableCollection<UOM> _availableSalesUoms = new();
     public ReadOnlyObservableCollection<UOM> AvailableSalesUoms { get; }
+
+    /// <summary>
+    /// Keeps the purchase and sales lists in step when a unit row's UseInPurchase or UseInSales
+    /// changes.
+    /// </summary>
+    private void ProductUom_PropertyChanged(object? sender, PropertyChangedEventArgs e)
+    {
+        var item = (ProductUomModel)sender!;
+        if (e.PropertyName == nameof(ProductUomModel.UseInPurchase))
+        {
+            if (item.UseInPurchase) _availablePurchaseUoms.Add(item.UOM); else _availablePurchaseUoms.Remove(item.UOM);
+        }
+        else if (e.PropertyName == nameof(ProductUomModel.UseInSales))
+        {
+            if (item.UseInSales) _availableSalesUoms.Add(item.UOM); else _availableSalesUoms.Remove(item.UOM);
+        }
+    }
 
     /// <summary>
     /// Same logic as the handler attached in the constructor. This method is not subscribed

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
-using Shared.Common.Extensions;
 using Shared.Data.Entities;
 
 namespace Shared.Common.Models
@@ -134,6 +134,9 @@ namespace Shared.Common.Models
         public Guid? Id { get; }
 
         public Guid? SeriesId { get; private set; }
+
+        public ObservableCollection<ProductionRunProductBatchModel> ProductionRunProductBatches { get; } = new();
+        public ObservableCollection<ProductionRunSupplyBatchModel> ProductionRunSupplyBatches { get; } = new();
 
         public Guid? ProductionRunId { get; private set; }
 

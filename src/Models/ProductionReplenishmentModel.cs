@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Shared.Common.Extensions;
 using Shared.Data.Entities;
 using Shared.Data.Models;
 
@@ -20,6 +19,7 @@ namespace Shared.Common.Models
         public required decimal Quantity { get; set; }
         public required decimal Stock { get; set; }
         public required bool IsRequired { get; set; }
+        public bool IsOK => Stock >= Quantity;
         public string Name => Product.Name;
     }
 

@@ -1,6 +1,4 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using Data.Entities.Models;
-using Serialize.Linq.Extensions;
 using Shared.Data.Entities;
 using Shared.Util;
 using System.Collections.ObjectModel;
@@ -11,6 +9,8 @@ public partial class ProductionRunProductModel : BaseEntityModel<ProductionRunPr
 {
     private readonly ObservableCollection<int> _zones;
     private readonly ObservableCollection<int> _lanes;
+
+    [ObservableProperty] private ObservableCollection<ProductionRunProductBatchModel> _productionRunProductBatches;
 
     [ObservableProperty] public bool hasReplenishments;
 
@@ -117,6 +117,17 @@ public partial class ProductionRunProductModel : BaseEntityModel<ProductionRunPr
                 _entity.ProductionRunProductBatches.Remove(trnTransactionModel.GetEntity());
             }
         }
+    }
+
+    private void Zones_CollectionChanged(object? sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+    {
+        ZonesStr = string.Join(',', Zones);
+    }
+
+    private void Lanes_CollectionChanged(object? sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+    {
+        LanesStr = string.Join(',', Lanes);
+        OnPropertyChanged(nameof(LanesStrGrouped));
     }
 
     public Guid? Id => _entity.Id;

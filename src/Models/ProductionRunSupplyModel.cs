@@ -1,4 +1,4 @@
-using Data.Entities.Models;
+using CommunityToolkit.Mvvm.ComponentModel;
 using Shared.Data.Entities;
 using Shared.Data.Enums;
 using Shared.Util;
@@ -9,6 +9,8 @@ namespace Shared.Common.Models;
 public partial class ProductionRunSupplyModel : BaseEntityModel<ProductionRunSupply, ProductionRunSupplyModel>, IFactory<ProductionRunSupply, ProductionRunSupplyModel>
 {
     private readonly ObservableCollection<string> _zones;
+
+    [ObservableProperty] private ObservableCollection<ProductionRunSupplyBatchModel> _productionRunSupplyBatches;
 
     /// <summary>
     /// Wraps a production-run supply entity in the same way as the product model: a shared batch
@@ -93,6 +95,11 @@ public partial class ProductionRunSupplyModel : BaseEntityModel<ProductionRunSup
                 _entity.ProductionRunSupplyBatches.Remove(trnTransactionModel.GetEntity());
             }
         }
+    }
+
+    private void Zones_CollectionChanged(object? sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+    {
+        ZonesStr = string.Join(',', Zones);
     }
 
     public Guid? Id => _entity.Id;

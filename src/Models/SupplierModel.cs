@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using CommunityToolkit.Mvvm.ComponentModel;
-using Shared.Common.Helpers;
 using Shared.Data.Entities;
 
 namespace Shared.Common.Models;
@@ -125,4 +124,5 @@ public partial class SupplierModel : BaseEntityModel<Supplier, SupplierModel>,
     }
     public Country? Country { get; set; }
     public ObservableCollection<SupplierProductType> SupplierProductTypes { get; } = new();
+    public ObservableCollection<SupplierLayingHouseModel> SupplierLayingHouses { get; } = new();
 }

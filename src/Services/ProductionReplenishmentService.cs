@@ -103,7 +103,7 @@ public class ProductionReplenishmentService
                 EggProductionSystemId = supply.EggProductionSystemId
             };
 
-            var products = await _productService.GetAllAsync(productFilter, "ProductType");
+            var products = await _productService.GetAllAsync(productFilter, new[] { "ProductType" });
 
             // A supply counts only when exactly one grade A finished product matches its
             // production system; no match, or more than one, adds nothing for that supply.

@@ -1,0 +1,6 @@
+namespace Shared.Data.Entities;
+
+public class ProductType : BaseEntity
+{
+    public string Code { get; set; } = string.Empty;
+}

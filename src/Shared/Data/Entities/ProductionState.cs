@@ -1,0 +1,7 @@
+namespace Shared.Data.Entities;
+
+public class ProductionState : BaseEntity
+{
+    public string Code { get; set; } = string.Empty;
+    public int AnimalSortOrder { get; set; }
+}
