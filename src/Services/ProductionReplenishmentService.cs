@@ -17,6 +17,13 @@ public class ProductionReplenishmentService
     private readonly IProductService _productService;
     private readonly IProductTypeService _productTypeService;
 
+    public ProductionReplenishmentService(IInventoryService inventoryService, IProductService productService, IProductTypeService productTypeService)
+    {
+        _inventoryService = inventoryService;
+        _productService = productService;
+        _productTypeService = productTypeService;
+    }
+
     /// <summary>
     /// Calculates the replenishment list for a specific ProductionRunProduct or the entire ProductionRunModel if none is specified.
     /// </summary>
