@@ -131,7 +131,7 @@ namespace Shared.Common.Models
             OnPropertyChanged(nameof(AreAllSupplyBatchesConfirmed));
         }
 
-        public Guid? Id { get; }
+        public Guid? Id => _entity.Id;
 
         public Guid? SeriesId { get; private set; }
 
