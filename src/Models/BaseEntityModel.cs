@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Runtime.CompilerServices;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Shared.Data.Entities;
@@ -28,7 +29,7 @@ public abstract class BaseEntityModel<TEntity, TModel> : ObservableObject
 
     /// <summary>
     /// Fills the models from the entity list, then mirrors adds and removes on the models into that
-    /// same list. As with the hand-written handlers, a Reset from Clear is not mirrored.
+    /// same list. A Reset from Clear carries no items and clears the entity list.
     /// </summary>
     protected static void SyncCollection<TE, TM>(List<TE> entities, ObservableCollection<TM> models)
         where TE : BaseEntity
@@ -42,6 +43,11 @@ public abstract class BaseEntityModel<TEntity, TModel> : ObservableObject
 
         models.CollectionChanged += (s, e) =>
         {
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                entities.Clear();
+            }
+
             foreach (TM item in e.NewItems ?? Array.Empty<TM>())
             {
                 entities.Add(item.GetEntity());

@@ -42,14 +42,19 @@ namespace Shared.Common.Models
 
         /// <summary>
         /// Mirrors adds and removes on the observable collection into the entity list. Move carries
-        /// the same items in both lists, so the net effect is nothing; Reset carries neither, so
-        /// Clear is not mirrored.
+        /// the same items in both lists, so the net effect is nothing; Reset, from Clear, carries
+        /// neither and clears the entity list.
         /// </summary>
         private void EggGraderProducts_CollectionChanged(object? sender, NotifyCollectionChangedEventArgs e)
         {
             if (_entity.EggGraderProducts == null)
             {
                 _entity.EggGraderProducts = new List<EggGraderProduct>();
+            }
+
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                _entity.EggGraderProducts.Clear();
             }
 
             if (e.NewItems != null)
@@ -69,7 +74,7 @@ namespace Shared.Common.Models
             }
         }
 
-        public Guid? Id { get; }
+        public Guid? Id => _entity.Id;
 
         public string? Code
         {

@@ -46,6 +46,11 @@ namespace Shared.Common.Models
                 _entity.PackSpecLevels = new List<PackSpecLevel>();
             }
 
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                _entity.PackSpecLevels.Clear();
+            }
+
             if (e.NewItems != null)
             {
                 foreach (PackSpecLevelModel item in e.NewItems)
@@ -82,7 +87,7 @@ namespace Shared.Common.Models
             }
         }
 
-        public Guid? Id { get; }
+        public Guid? Id => _entity.Id;
 
         public string? Code
         {

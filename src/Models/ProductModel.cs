@@ -56,8 +56,8 @@ public partial class ProductModel : BaseEntityModel<Product, ProductModel>,
             }
         }
 
-        // Only Add and Remove are handled. Replace, Move and Reset leave the unit lists and the
-        // handlers as they are.
+        // Add, Remove and Reset are handled. Replace and Move leave the unit lists and the handlers
+        // as they are.
         ProductUoms.CollectionChanged += (s, e) =>
         {
             switch (e.Action)
@@ -91,6 +91,15 @@ public partial class ProductModel : BaseEntityModel<Product, ProductModel>,
                             if (item.UseInPurchase) _availablePurchaseUoms.Remove(item.UOM);
                             if (item.UseInSales) _availableSalesUoms.Remove(item.UOM);
                         }
+                    }
+                    break;
+                case System.Collections.Specialized.NotifyCollectionChangedAction.Reset:
+                    // Clear carries no old items, so each list goes back to the base UOM alone;
+                    // the cleared rows' handlers are ignored in ProductUom_PropertyChanged.
+                    foreach (var uoms in new[] { _availableUoms, _availablePurchaseUoms, _availableSalesUoms })
+                    {
+                        uoms.Clear();
+                        if (product.UOM != null) uoms.Add(product.UOM);
                     }
                     break;
             }
@@ -219,11 +228,12 @@ public partial class ProductModel : BaseEntityModel<Product, ProductModel>,
 
     /// <summary>
     /// Keeps the purchase and sales lists in step when a unit row's UseInPurchase or UseInSales
-    /// changes.
+    /// changes. A row no longer in ProductUoms, as after Clear, is ignored.
     /// </summary>
     private void ProductUom_PropertyChanged(object? sender, PropertyChangedEventArgs e)
     {
         var item = (ProductUomModel)sender!;
+        if (!ProductUoms.Contains(item)) return;
         if (e.PropertyName == nameof(ProductUomModel.UseInPurchase))
         {
             if (item.UseInPurchase) _availablePurchaseUoms.Add(item.UOM); else _availablePurchaseUoms.Remove(item.UOM);

@@ -82,6 +82,11 @@ namespace Shared.Common.Models
                 _entity.ProductionRunProductBatches = new List<ProductionRunProductBatch>();
             }
 
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                _entity.ProductionRunProductBatches.Clear();
+            }
+
             if (e.NewItems != null)
             {
                 foreach (ProductionRunProductBatchModel item in e.NewItems)
@@ -110,6 +115,11 @@ namespace Shared.Common.Models
             if (_entity.ProductionRunSupplyBatches == null)
             {
                 _entity.ProductionRunSupplyBatches = new List<ProductionRunSupplyBatch>();
+            }
+
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                _entity.ProductionRunSupplyBatches.Clear();
             }
 
             if (e.NewItems != null)
@@ -255,10 +265,9 @@ namespace Shared.Common.Models
         }
 
         /// <summary>
-        /// This checks the product batches' IsConfirmed on the entity, not supply batches. It is
-        /// true for an empty list.
+        /// This checks the supply batches' IsConfirmed on the entity. It is true for an empty list.
         /// </summary>
-        public bool AreAllSupplyBatchesConfirmed => !_entity.ProductionRunProductBatches.Where(b => !b.IsConfirmed).Any();
+        public bool AreAllSupplyBatchesConfirmed => !_entity.ProductionRunSupplyBatches.Where(b => !b.IsConfirmed).Any();
 
         /// <summary>
         /// Finished goods must always be confirmed; byproducts and waste need confirming only when

@@ -95,12 +95,17 @@ public partial class ProductionRunProductModel : BaseEntityModel<ProductionRunPr
 
     /// <summary>
     /// Mirrors list changes onto the entity's link list by entity reference. A Reset event carries
-    /// no old or new items, so Clear on the observable list leaves the entity links untouched.
+    /// no old or new items, so Clear on the observable list clears the entity links.
     /// </summary>
     private void ProductionRunProductBatches_CollectionChanged(object? sender,
         System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
     {
         _entity.ProductionRunProductBatches ??= [];
+
+        if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset)
+        {
+            _entity.ProductionRunProductBatches.Clear();
+        }
 
         if (e.NewItems != null)
         {

@@ -72,13 +72,18 @@ public partial class ProductionRunSupplyModel : BaseEntityModel<ProductionRunSup
     }
 
     /// <summary>
-    /// Mirrors added and removed batch models onto the entity's link list; a Reset from Clear does
-    /// not remove entity links.
+    /// Mirrors added and removed batch models onto the entity's link list; a Reset from Clear
+    /// removes all entity links.
     /// </summary>
     private void ProductionRunSupplyBatches_CollectionChanged(object? sender,
         System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
     {
         _entity.ProductionRunSupplyBatches ??= [];
+
+        if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset)
+        {
+            _entity.ProductionRunSupplyBatches.Clear();
+        }
 
         if (e.NewItems != null)
         {

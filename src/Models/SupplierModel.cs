@@ -30,14 +30,19 @@ public partial class SupplierModel : BaseEntityModel<Supplier, SupplierModel>,
     }
 
     /// <summary>
-    /// Only NewItems and OldItems are applied. A Reset from Clear() carries neither, so the entity
-    /// keeps its items. A Replace removes the old item and adds the new one.
+    /// NewItems and OldItems are applied. A Reset from Clear() carries neither and clears the
+    /// entity's list. A Replace removes the old item and adds the new one.
     /// </summary>
     private void SupplierProductTypes_CollectionChanged(object? sender, NotifyCollectionChangedEventArgs e)
     {
         if (_entity.SupplierProductTypes == null)
         {
             _entity.SupplierProductTypes = new List<SupplierProductType>();
+        }
+
+        if (e.Action == NotifyCollectionChangedAction.Reset)
+        {
+            _entity.SupplierProductTypes.Clear();
         }
 
         if (e.NewItems != null)

@@ -8,7 +8,7 @@ public class EggGraderModelTests
     [Fact]
     public void SettersWriteThroughAndNotifyOnlyOnChange()
     {
-        var entity = new EggGrader();
+        var entity = new EggGrader { Id = Guid.NewGuid() };
         var model = new EggGraderModel(entity);
         var changes = new List<string?>();
         model.PropertyChanged += (_, e) => changes.Add(e.PropertyName);
@@ -18,6 +18,7 @@ public class EggGraderModelTests
         model.NumTracks = 6;
 
         Assert.Equal(("Grader 1", 6), (entity.Name, entity.NumTracks));
+        Assert.Equal(entity.Id, model.Id);
         Assert.Equal(new[] { "Name", "NumTracks" }, changes);
     }
 
@@ -50,5 +51,11 @@ public class EggGraderModelTests
         Assert.Same(newHouse, Assert.Single(entity.LayingHouses));
         model.EggGraderProducts.Remove(product);
         Assert.Empty(entity.EggGraderProducts!);
+
+        model.EggGraderProducts.Add(product);
+        model.EggGraderProducts.Clear();
+        model.LayingHouses.Clear();
+        Assert.Empty(entity.EggGraderProducts!);
+        Assert.Empty(entity.LayingHouses);
     }
 }

@@ -9,9 +9,10 @@ public class PackSpecModelTests
     public void LevelsAreRenumberedAndLinkedOnLoadAddAndRemove()
     {
         PackSpecLevel nine = new() { LevelNumber = 9 }, two = new() { LevelNumber = 2 }, five = new() { LevelNumber = 5 };
-        var entity = new PackSpec { PackSpecLevels = [nine, two, five] };
+        var entity = new PackSpec { Id = Guid.NewGuid(), PackSpecLevels = [nine, two, five] };
         var model = new PackSpecModel(entity);
 
+        Assert.Equal(entity.Id, model.Id);
         Assert.Equal((1, 2, 3), (two.LevelNumber, five.LevelNumber, nine.LevelNumber));
         Assert.Equal((null, two, five), (two.PreviousPackSpecLevel, five.PreviousPackSpecLevel, nine.PreviousPackSpecLevel));
 

@@ -45,6 +45,7 @@ public class ProductionBatchModelTests
 
         Assert.False(model.AreAllSupplyBatchesConfirmed);
         model.ProductionRunProductBatches.RemoveAt(1);
+        supplyLink.IsConfirmed = true;
         Assert.True(model.AreAllSupplyBatchesConfirmed);
         Assert.Same(supplyLink, Assert.Single(entity.ProductionRunSupplyBatches!));
         Assert.Single(entity.ProductionRunProductBatches);

@@ -7,4 +7,5 @@ public class ProductionRunSupplyBatch : BaseEntity
 {
     public ProductionRunSupply? ProductionRunSupply { get; set; }
     public ProductionBatch? ProductionBatch { get; set; }
+    public bool IsConfirmed { get; set; }
 }
