@@ -29,7 +29,7 @@ namespace Shared.Common.Models
 
             // Loaded level numbers may have gaps or duplicates; they are renumbered once before
             // any edit.
-            RefreshStuff();
+            RenumberLevels();
 
             PackSpecLevels.CollectionChanged += PackSpecLevels_CollectionChanged;
             PackSpecProducts.CollectionChanged += PackSpecProducts_CollectionChanged;
@@ -67,7 +67,7 @@ namespace Shared.Common.Models
                 }
             }
 
-            RefreshStuff();
+            RenumberLevels();
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace Shared.Common.Models
         /// before it. For example, levels numbered 2, 5, 9 become 1, 2, 3, with the first getting
         /// no previous level. Ties keep collection order, because OrderBy is stable.
         /// </summary>
-        private void RefreshStuff()
+        private void RenumberLevels()
         {
             var orderedLevels = PackSpecLevels.OrderBy(x => x.LevelNumber).ToList();
             PackSpecLevelModel? preceding = null;
