@@ -162,7 +162,7 @@ public partial class ProductionRunProductModel : BaseEntityModel<ProductionRunPr
     /// <summary>
     /// Zero when no state is loaded, so stateless products share one sort position.
     /// </summary>
-    public int StateSortOrder => _entity.ProductionState != null ? _entity.ProductionState.AnimalSortOrder : 0;
+    public int StateSortOrder => _entity.ProductionState != null ? _entity.ProductionState.SortOrder : 0;
     /// <summary>
     /// The batch link with the latest start date decides the current batch; with no links, or a
     /// link whose batch is null, this is null.

@@ -14,7 +14,7 @@ public class BaseEntityResolverTests
         var entities = new List<BaseEntity>
         {
             new Product { Id = id, Name = "Eggs L x6" },
-            new ProductionState { Code = "PLANNED", AnimalSortOrder = 3 }
+            new ProductionState { Code = "PLANNED", SortOrder = 3 }
         };
 
         var json = JsonSerializer.Serialize(entities, options);
@@ -25,6 +25,6 @@ public class BaseEntityResolverTests
         Assert.Equal(id, product.Id);
         Assert.Equal("Eggs L x6", product.Name);
         var state = Assert.IsType<ProductionState>(back[1]);
-        Assert.Equal(("PLANNED", 3), (state.Code, state.AnimalSortOrder));
+        Assert.Equal(("PLANNED", 3), (state.Code, state.SortOrder));
     }
 }

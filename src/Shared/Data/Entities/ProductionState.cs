@@ -3,5 +3,5 @@ namespace Shared.Data.Entities;
 public class ProductionState : BaseEntity
 {
     public string Code { get; set; } = string.Empty;
-    public int AnimalSortOrder { get; set; }
+    public int SortOrder { get; set; }
 }
