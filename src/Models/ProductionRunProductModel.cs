@@ -77,7 +77,7 @@ public partial class ProductionRunProductModel : BaseEntityModel<ProductionRunPr
         }
 
         // Attached after filling so the initial adds do not trigger writes back to ZonesStr.
-        Zones.CollectionChanged += Zones_CollectionChanged; ;
+        Zones.CollectionChanged += Zones_CollectionChanged;
 
         // Lanes follow the same pattern as zones: parse, write the normalised string back, fill,
         // then attach the handler.
@@ -109,17 +109,17 @@ public partial class ProductionRunProductModel : BaseEntityModel<ProductionRunPr
 
         if (e.NewItems != null)
         {
-            foreach (ProductionRunProductBatchModel trnTransactionModel in e.NewItems)
+            foreach (ProductionRunProductBatchModel batchModel in e.NewItems)
             {
-                _entity.ProductionRunProductBatches.Add(trnTransactionModel.GetEntity());
+                _entity.ProductionRunProductBatches.Add(batchModel.GetEntity());
             }
         }
 
         if (e.OldItems != null)
         {
-            foreach (ProductionRunProductBatchModel trnTransactionModel in e.OldItems)
+            foreach (ProductionRunProductBatchModel batchModel in e.OldItems)
             {
-                _entity.ProductionRunProductBatches.Remove(trnTransactionModel.GetEntity());
+                _entity.ProductionRunProductBatches.Remove(batchModel.GetEntity());
             }
         }
     }

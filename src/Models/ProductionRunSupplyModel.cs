@@ -87,17 +87,17 @@ public partial class ProductionRunSupplyModel : BaseEntityModel<ProductionRunSup
 
         if (e.NewItems != null)
         {
-            foreach (ProductionRunSupplyBatchModel trnTransactionModel in e.NewItems)
+            foreach (ProductionRunSupplyBatchModel batchModel in e.NewItems)
             {
-                _entity.ProductionRunSupplyBatches.Add(trnTransactionModel.GetEntity());
+                _entity.ProductionRunSupplyBatches.Add(batchModel.GetEntity());
             }
         }
 
         if (e.OldItems != null)
         {
-            foreach (ProductionRunSupplyBatchModel trnTransactionModel in e.OldItems)
+            foreach (ProductionRunSupplyBatchModel batchModel in e.OldItems)
             {
-                _entity.ProductionRunSupplyBatches.Remove(trnTransactionModel.GetEntity());
+                _entity.ProductionRunSupplyBatches.Remove(batchModel.GetEntity());
             }
         }
     }
