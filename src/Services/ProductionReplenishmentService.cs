@@ -66,7 +66,7 @@ public class ProductionReplenishmentService
         var productType = (await _productTypeService.GetAllAsync()).First(pt => pt.Code == "finishedgoods");
 
         var list = new List<ProductionReplenishmentModel>();
-        // We work with actuals, not with planne
+        // We work with actuals, not with planned
 
         var stockLevels = await _inventoryService.GetStockLevelsAsync(new InventoryFilter
         {
@@ -131,7 +131,7 @@ public class ProductionReplenishmentService
                     // Stock is added up only once, when a product first enters the list; later BOM
                     // or packaging lines for the same product raise Quantity but never add the
                     // same stock again.
-                    foreach (var stockLevel in productIdToStockLevel.TryGetValue(replenishment.Product.Id!.Value, out var stockLevels2) ? stockLevels2 : new List<StockLevel>())
+                    foreach (var stockLevel in productIdToStockLevel.TryGetValue(replenishment.Product.Id!.Value, out var productStockLevels) ? productStockLevels : new List<StockLevel>())
                     {
                         replenishment.Stock += stockLevel.Available;
 
@@ -161,17 +161,17 @@ public class ProductionReplenishmentService
             productionRunProducts = productionRunProducts.Where(p => p.Id == productionRunProductId).ToList();
         }
 
-        foreach (var kv in productionRunProducts)
+        foreach (var productionRunProduct in productionRunProducts)
         {
             // A run product missing its product, BOM or current packaging adds nothing, not even
             // its next packaging.
-            if (kv.Product == null || kv.BOM == null || kv.ProductPackaging == null)
+            if (productionRunProduct.Product == null || productionRunProduct.BOM == null || productionRunProduct.ProductPackaging == null)
                 continue;
 
             // Process main BOM lines.
-            if (kv.BOM.Lines != null && kv.BOM.Lines.Count > 0)
+            if (productionRunProduct.BOM.Lines != null && productionRunProduct.BOM.Lines.Count > 0)
             {
-                foreach (var bomLine in kv.BOM.Lines)
+                foreach (var bomLine in productionRunProduct.BOM.Lines)
                 {
                     // Only packing materials are counted from the BOM; other components, such as
                     // eggs, come from the supply loop above.
@@ -191,7 +191,7 @@ public class ProductionReplenishmentService
                             Stock = 0
                         };
 
-                        foreach (var stockLevel in productIdToStockLevel.TryGetValue(replenishment.Product.Id!.Value, out var stockLevels2) ? stockLevels2 : new List<StockLevel>())
+                        foreach (var stockLevel in productIdToStockLevel.TryGetValue(replenishment.Product.Id!.Value, out var productStockLevels) ? productStockLevels : new List<StockLevel>())
                         {
                             replenishment.Stock += stockLevel.Available;
 
@@ -210,14 +210,14 @@ public class ProductionReplenishmentService
                     // Need is quantity per unit times planned quantity, summed over every run
                     // product and line that uses the item; for example 0.5 per unit across 2,000
                     // units adds 1,000.
-                    replenishment!.Quantity += bomLine.ProductQuantity * kv.PlannedQuantity;
+                    replenishment!.Quantity += bomLine.ProductQuantity * productionRunProduct.PlannedQuantity;
                 }
             }
 
             // Process packaging material from the current packaging.
-            if (kv.ProductPackaging.ProductPackagingLines != null && kv.ProductPackaging.ProductPackagingLines.Count > 0)
+            if (productionRunProduct.ProductPackaging.ProductPackagingLines != null && productionRunProduct.ProductPackaging.ProductPackagingLines.Count > 0)
             {
-                foreach (var packagingLine in kv.ProductPackaging.ProductPackagingLines)
+                foreach (var packagingLine in productionRunProduct.ProductPackaging.ProductPackagingLines)
                 {
                     if (packagingLine.Product.ProductType.Code != "packingmaterial")
                     {
@@ -235,7 +235,7 @@ public class ProductionReplenishmentService
                             Stock = 0
                         };
 
-                        foreach (var stockLevel in productIdToStockLevel.TryGetValue(replenishment.Product.Id!.Value, out var stockLevels2) ? stockLevels2 : new List<StockLevel>())
+                        foreach (var stockLevel in productIdToStockLevel.TryGetValue(replenishment.Product.Id!.Value, out var productStockLevels) ? productStockLevels : new List<StockLevel>())
                         {
                             replenishment.Stock += stockLevel.Available;
 
@@ -251,15 +251,15 @@ public class ProductionReplenishmentService
                         list.Add(replenishment);
                     }
 
-                    replenishment!.Quantity += packagingLine.Quantity * kv.PlannedQuantity;
+                    replenishment!.Quantity += packagingLine.Quantity * productionRunProduct.PlannedQuantity;
                 }
             }
 
             // only include it if there is no particular production run product being calculated or if requested
-            if ((productionRunProductId == null || includeNextPackaging) && kv.NextProductPackaging != null && kv.NextProductPackaging.ProductPackagingLines != null && kv.NextProductPackaging.ProductPackagingLines.Count > 0)
+            if ((productionRunProductId == null || includeNextPackaging) && productionRunProduct.NextProductPackaging != null && productionRunProduct.NextProductPackaging.ProductPackagingLines != null && productionRunProduct.NextProductPackaging.ProductPackagingLines.Count > 0)
             {
                 // Process packaging material from the next packaging
-                foreach (var packagingLine in kv.NextProductPackaging.ProductPackagingLines)
+                foreach (var packagingLine in productionRunProduct.NextProductPackaging.ProductPackagingLines)
                 {
                     if (packagingLine.Product.ProductType.Code != "packingmaterial")
                     {
@@ -277,7 +277,7 @@ public class ProductionReplenishmentService
                             Stock = 0
                         };
 
-                        foreach (var stockLevel in productIdToStockLevel.TryGetValue(replenishment.Product.Id!.Value, out var stockLevels2) ? stockLevels2 : new List<StockLevel>())
+                        foreach (var stockLevel in productIdToStockLevel.TryGetValue(replenishment.Product.Id!.Value, out var productStockLevels) ? productStockLevels : new List<StockLevel>())
                         {
                             replenishment.Stock += stockLevel.Available;
 
@@ -293,7 +293,7 @@ public class ProductionReplenishmentService
                         list.Add(replenishment);
                     }
 
-                    replenishment!.Quantity += packagingLine.Quantity * kv.PlannedQuantity;
+                    replenishment!.Quantity += packagingLine.Quantity * productionRunProduct.PlannedQuantity;
                 }
             }
         }
@@ -303,39 +303,39 @@ public class ProductionReplenishmentService
         if (productionRunProductId == null)
         {
             // add all other packing materials
-            var otherProductIdType = new HashSet<Guid>(list.Select(p => p.Product.Id!.Value));
+            var listedProductIds = new HashSet<Guid>(list.Select(p => p.Product.Id!.Value));
 
-            foreach (var let in productIdToStockLevel)
+            foreach (var entry in productIdToStockLevel)
             {
-                var productId = let.Key;
-                var lot = let.Value;
+                var productId = entry.Key;
+                var productStockLevels = entry.Value;
 
                 // Products already in the list are skipped so each product appears once and its
                 // stock lines are not repeated.
-                if (otherProductIdType.Contains(productId))
+                if (listedProductIds.Contains(productId))
                 {
                     continue;
                 }
 
                 // we have a new one
-                if (lot.Count == 0)
+                if (productStockLevels.Count == 0)
                 {
                     continue;
                 }
 
                 // The product comes from the first stock line; all lines in the group share this
                 // product id.
-                var product = lot.First().Product!;
+                var product = productStockLevels.First().Product!;
 
                 var replenishment = new ProductionReplenishmentModel
                 {
                     IsRequired = false,
                     Product = product,
                     Quantity = 0,
-                    Stock = lot.Sum(p => p.Available)
+                    Stock = productStockLevels.Sum(p => p.Available)
                 };
 
-                foreach (var sl in lot)
+                foreach (var sl in productStockLevels)
                 {
                     replenishment.Lines.Add(new ProductionReplenishmentLineModel
                     {
@@ -357,8 +357,8 @@ public class ProductionReplenishmentService
     /// </summary>
     public async Task<bool> AreAllReplenishmentsOkAsync(ProductionRunModel productionRunModel, Guid? productionRunProductId = null, bool includeNextPackaging = false)
     {
-        var d = await CalculateReplenishmentsAsync(productionRunModel, productionRunProductId, includeNextPackaging);
+        var replenishments = await CalculateReplenishmentsAsync(productionRunModel, productionRunProductId, includeNextPackaging);
 
-        return d.All(p => p.IsOK);
+        return replenishments.All(p => p.IsOK);
     }
 }
