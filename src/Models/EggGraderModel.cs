@@ -164,7 +164,7 @@ namespace Shared.Common.Models
                 var trackLaneMappings = new Dictionary<int, List<int>>();
                 // Groups are read in ascending key order. Group keys below 1 produce track numbers
                 // of zero or less.
-                foreach (var (tg, lanes) in (TrackGroupLaneMappings).OrderBy(m => m.Key).ToList())
+                foreach (var (tg, lanes) in TrackGroupLaneMappings.OrderBy(m => m.Key))
                 {
                     int track = (tg * 2) - 1;
                     int altTrack = track + 1;

@@ -27,7 +27,6 @@ namespace Shared.Common.Models
                 .Select(b => b.ProductionRunProduct)
                 .Where(r => r != null)
                 .DistinctBy(r => r!.Id)
-                .ToList()
                 .Select(r => new ProductionRunProductModel(r!))
                 .ToList();
 
